@@ -37,7 +37,7 @@ namespace UnityEngine
     }
 
     public class SerializeField : Attribute { }
-    public enum CursorLockMode { None, Locked }
+    public enum CursorLockMode { Locked }
     public static class Cursor { public static bool visible; public static CursorLockMode lockState; }
     public static class Application { public static int targetFrameRate; }
     public static class Debug { public static void Log(object message) => Console.WriteLine(message); }
