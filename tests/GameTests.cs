@@ -86,6 +86,8 @@ public class GameTests
         Assert.Equal(1, SuitController.count);
         Assert.Equal("1", Sign);
         Assert.True(ExitController._isLoading);
+        Game.Do("rclick");
+        Assert.Equal(1, SuitController.count);
         Game.Do("wait 5");
         Assert.False(ExitController._isLoading);
         At(-0.07f, -3.97f);

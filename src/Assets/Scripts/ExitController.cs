@@ -35,7 +35,7 @@ public class ExitController : MonoBehaviour
     bool Mouse;
     private void Update()
     {
-        if(Input.GetMouseButtonDown(1))
+        if(Input.GetMouseButtonDown(1) && !_isLoading)
         {
             Mouse = true;
         }

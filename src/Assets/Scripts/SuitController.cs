@@ -42,7 +42,7 @@ public class SuitController : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetMouseButtonDown(1))
+        if (Input.GetMouseButtonDown(1) && !ExitController._isLoading)
         {
             Mouse = true;
         }
