@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class AnomaryGenerator : MonoBehaviour
 {
-    private int Countcheck = -1;
+    private int LastPicked = -1;
     [System.NonSerialized]
     public bool Anomary;
 
@@ -50,7 +50,7 @@ public class AnomaryGenerator : MonoBehaviour
             {
                 int r = Random.Range(1, 11);
 
-                while (r == Countcheck)
+                while (r == LastPicked)
                 {
                     r = Random.Range(1, 11);
                 }
@@ -90,7 +90,7 @@ public class AnomaryGenerator : MonoBehaviour
                         AnomaryObj[9].SetActive(true);
                         break;
                 }
-                Countcheck = r;
+                LastPicked = r;
             }
 
         }

@@ -32,18 +32,18 @@ public class ExitController : MonoBehaviour
 
     Vector3 TransformOrigine;
     
-    bool Mouse;
+    bool Clicked;
     private void Update()
     {
         if(Input.GetMouseButtonDown(1) && !_isLoading)
         {
-            Mouse = true;
+            Clicked = true;
         }
     }
 
     void FixedUpdate()
     {
-        if(Mouse)
+        if(Clicked)
         {
             if(!AnomaryGenerator.Anomary)
             {
@@ -62,7 +62,7 @@ public class ExitController : MonoBehaviour
 
             _material.SetTexture("_MainTex", textures2D[SuitController.count]);
 
-            Mouse = false;
+            Clicked = false;
             StartCoroutine(Fade(BackGround, _Text));
         }
     }

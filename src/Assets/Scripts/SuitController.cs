@@ -23,7 +23,7 @@ public class SuitController : MonoBehaviour
     [SerializeField]
     private ExitController _ExitController;
 
-    bool Mouse;
+    bool Clicked;
 
     void Awake()
     {
@@ -44,14 +44,14 @@ public class SuitController : MonoBehaviour
     {
         if (Input.GetMouseButtonDown(1) && !ExitController._isLoading)
         {
-            Mouse = true;
+            Clicked = true;
         }
 
     }
 
     void FixedUpdate()
     {
-        if (Mouse)
+        if (Clicked)
         {
             if (AnomaryGenerator.Anomary)
             {
@@ -68,7 +68,7 @@ public class SuitController : MonoBehaviour
             }
             _material.SetTexture("_MainTex", textures2D[count]);
             Anomary.SetActive(true);
-            Mouse = false;
+            Clicked = false;
             StartCoroutine(_ExitController.Fade(BackGround, _Text));
         }
     }
