@@ -14,6 +14,7 @@ namespace UnityEngine
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
         public static Vector3 zero => default;
+        public static Vector3 one => new(1, 1, 1);
         public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => a + -1 * b;
         public static Vector3 operator *(float f, Vector3 a) => new(f * a.x, f * a.y, f * a.z);
@@ -125,7 +126,7 @@ namespace UnityEngine
         internal List<Transform> children = new();
         Vector3 local;
         public Quaternion rotation;
-        public Vector3 localScale = new(1, 1, 1);
+        public Vector3 localScale = Vector3.one;
         public Vector3 position
         {
             get => parent == null ? local : parent.position + local;
@@ -151,7 +152,7 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true, isTrigger;
-        public Vector3 size = new(1, 1, 1);
+        public Vector3 size = Vector3.one;
         internal static HashSet<(Collider, Collider)> touching = new();
 
         bool Overlaps(Collider o)

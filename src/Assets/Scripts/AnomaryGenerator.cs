@@ -21,13 +21,13 @@ public class AnomaryGenerator : MonoBehaviour
             Anomary = false;
             AnomaryObj[0].SetActive(false);
             AnomaryObj[1].SetActive(true);
-            AnomaryObj[2].transform.rotation = Quaternion.Euler(0, 0, 0);
+            AnomaryObj[2].transform.rotation = Quaternion.identity;
             AnomaryObj[3].SetActive(false);
             AnomaryObj[4].SetActive(false);
             Camera.main.farClipPlane = 6.24f;
             AnomaryObj[5].SetActive(false);
             ButtonMaterial.SetTexture("_MainTex", Buttons[0]);
-            AnomaryObj[6].transform.localScale = new Vector3(1, 1, 1);
+            AnomaryObj[6].transform.localScale = Vector3.one;
             AnomaryObj[7].transform.position = Vector3.zero;
             AnomaryObj[8].SetActive(true);
             AnomaryObj[9].SetActive(false);
