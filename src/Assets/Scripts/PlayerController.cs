@@ -83,7 +83,7 @@ public class PlayerController : MonoBehaviour
             {
                 _characterController.enabled = false;
                 transform.position = new Vector3(-0.07f, -0.177f, -3.97f);
-                transform.GetChild(0).transform.rotation = Quaternion.identity;
+                transform.GetChild(0).rotation = Quaternion.identity;
                 _characterController.enabled = true;
                 Anomary.SetActive(false);
             }
